@@ -414,8 +414,11 @@ namespace ChessEngine
                 tmp = Min(color, -1000, 1000, 0, ref ts);
             Console.WriteLine("Zug Wertung: " + tmp);
             e.treeView1.Nodes.AddRange(getNode(ts));
-            // Move.CompareTo sorts by descending rating, so mov[0] is the highest-rated root move.
+            // Move.CompareTo sorts by descending rating; for black the list is then reversed, so
+            // mov[0] is the root move best for color: the highest rating for white, the lowest for black.
             mov.Sort();
+            if (color == -1)
+                mov.Reverse();
             for (int i = 0; i != mov.Count; i++)
             {
                 // Ratings are stored times ten, so they are divided by 10 for display.
@@ -753,8 +756,7 @@ namespace ChessEngine
                 }
             }
 
-            // dt - DateTime.Now gives the elapsed time as a negative span.
-            Console.Write("" + (Cmove / 2 + 1) + ". [" + (dt - DateTime.Now) + "] " + ((float)max * movecolor) / 10f + ": ");
+            Console.Write("" + (Cmove / 2 + 1) + ". [" + (DateTime.Now - dt) + "] " + ((float)max * movecolor) / 10f + ": ");
             return maxm;
         }
 

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace ChessEngine
+{
+    public partial class BestMoves : Form
+    {
+        public BestMoves()
+        {
+            InitializeComponent();
+        }
+    }
+}
