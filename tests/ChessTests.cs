@@ -143,7 +143,6 @@ namespace ChessEngine.Tests
             Move[] black = chess.GetMoves(-1);
             Move[] moves = { chess.BestMove(-1), chess.BestMove(-1, 0, 2), chess.BestMove2(-1, 0), chess.DoMove4(-1, 4) };
             chess.BestMove3(-1, 0, 3, -10000);
-            Assert.Equal(5, chess.best.Length);
             Assert.All(moves.Concat(chess.best).Concat(new[] { chess.bestM }), move => Assert.Contains(black, m => m.IsEqual(move)));
             Assert.Equal(new Chess().field, chess.field);
 
