@@ -243,7 +243,7 @@ namespace ChessEngine
         /// <summary>
         /// Minimax over the board in place: each move is applied, searched, then restored from
         /// backup. At depth 0 the chosen move is kept in bestM. The result is multiplied by color
-        /// so each level compares from its own side.
+        /// so each level compares from its own side, and the best is returned white-positive.
         /// </summary>
         public int BestMove3(int color, int tiefe, int maxtiefe, int min)
         {
@@ -274,9 +274,9 @@ namespace ChessEngine
                 Console.WriteLine(mov.ToString());
 
                 // Each level is indented by depth on the console to trace the search.
-                ret = BestMove3(color * -1, tiefe + 1, maxtiefe, min) * color;
+                ret = BestMove3(color * -1, tiefe + 1, maxtiefe, -10000) * color;
 
-                // Undo must run before any return below, otherwise the board would stay altered.
+                // Undo restores the board before the result is compared.
                 field[mov.From] = field[mov.To];
                 field[mov.To] = backup;
 
@@ -295,13 +295,9 @@ namespace ChessEngine
                         bestM.Rating = ret;
                     }
                 }
-
-                if (ret < min)
-                    return min;
-
             }
 
-            return ret;
+            return min * color;
         }
 
         /// <summary>
@@ -350,6 +346,7 @@ namespace ChessEngine
                     m = m.prev;
                 }
 
+                int backup_cmove = Cmove;
                 while (s.Count != 0)
                     DoMove(s.Pop());
 
@@ -370,6 +367,7 @@ namespace ChessEngine
                     field[i] = backup_field[i];
                     i++;
                 }
+                Cmove = backup_cmove;
 
                 l.RemoveAt(0);
                 l.AddRange(an);
@@ -437,7 +435,7 @@ namespace ChessEngine
                 return new TreeNode[] { new TreeNode("Nothing") };
 
             if (t.ts == null)
-                return new TreeNode[] { new TreeNode(t.m.ToString()) };
+                return new TreeNode[0];
 
             List<TreeNode> tn = new List<TreeNode>();
             for (int i = 0; i < t.ts.Length; i++)
@@ -595,7 +593,7 @@ namespace ChessEngine
         public int AlphaBeta(int color, int depth, int alpha, int beta)
         {
             if (depth == 0)
-                return Rate();
+                return Rate() * color;
 
             int b;
             Move[] ar = GetMoves(color);
@@ -609,7 +607,7 @@ namespace ChessEngine
                 field[m.To] = field[m.From];
                 field[m.From] = 7;
 
-                b = AlphaBeta(-color, depth - 1, -alpha, -beta);
+                b = -AlphaBeta(-color, depth - 1, -beta, -alpha);
 
                 field[m.From] = field[m.To];
                 field[m.To] = backup;
@@ -632,8 +630,8 @@ namespace ChessEngine
         }
 
         /// <summary>
-        /// Evaluation stays white-positive, so the start side raises alpha while the other side
-        /// lowers it.
+        /// Evaluation is taken from the start side's view, so the start side raises alpha while the
+        /// other side lowers beta.
         /// </summary>
         public int AlphaBeta(int color, int tiefe, int maxtiefe, int alpha, int beta)
         {
@@ -641,7 +639,7 @@ namespace ChessEngine
 
 
             if (tiefe == maxtiefe)
-                return Rate();
+                return Rate() * startcolor;
 
             int b;
             Move[] ar = GetMoves(color);
@@ -690,24 +688,24 @@ namespace ChessEngine
                 }
                 else
                 {
-                    if (b < alpha)
+                    if (b < beta)
                     {
                         if (startcolor == color)
                             endmove = aktmove;
-                        alpha = b;
+                        beta = b;
 
                     }
 
-                    if (alpha <= beta)
+                    if (alpha >= beta)
                     {
                         if (startcolor == color)
                             endmove = aktmove;
-                        return alpha;
+                        return beta;
                     }
                 }
             }
 
-            return alpha;
+            return color == startcolor ? alpha : beta;
         }
 
         /// <summary>
@@ -716,13 +714,14 @@ namespace ChessEngine
         public Move DoBestMove(int movecolor)
         {
             Move move = BestMove(movecolor, 0, 2);
-            DoMove(move);
+            if (move != null)
+                DoMove(move);
             return move;
         }
 
         /// <summary>
         /// One-ply choice using Rate(m) * movecolor so both sides maximize. With no moves it prints
-        /// and spins forever.
+        /// and returns null.
         /// </summary>
         public Move BestMove(int movecolor)
         {
@@ -732,8 +731,7 @@ namespace ChessEngine
             if (l.Length == 0)
             {
                 Console.WriteLine("PATT!");
-                while (true)
-                    ;
+                return null;
             }
 
             int max = -12000;
@@ -834,7 +832,8 @@ namespace ChessEngine
                 field[l[i].To] = field[l[i].From];
                 field[l[i].From] = (int)Figure.Empty;
                 endmove[i] = BestMove2(color * -1, iterator + 1);
-                // The reply's score is kept but relabelled with this ply's move.
+                // The reply's score is negated to this side's view and relabelled with this ply's move.
+                endmove[i].Rating = -endmove[i].Rating;
                 endmove[i].From = l[i].From;
                 endmove[i].To = l[i].To;
                 field[l[i].From] = field[l[i].To];

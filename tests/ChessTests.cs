@@ -152,6 +152,34 @@ namespace ChessEngine.Tests
         }
 
         [Fact]
+        public void TheSearchesChooseTheBestMoveForTheSideAsked()
+        {
+            // Three plies from the start: BestMove(1, 0, 2) is plain minimax, and the others must agree.
+            Chess chess = new Chess();
+            Move minimax = chess.BestMove(1, 0, 2);
+            chess.BestMove3(1, 0, 3, -10000);
+            Assert.True(minimax.IsEqual(chess.bestM));
+            Assert.Equal(minimax.Rating, chess.bestM.Rating);
+            Assert.Equal(minimax.Rating, chess.AlphaBeta(1, 3, -1000, 1000));
+            // AB sets the start side, which the five-argument AlphaBeta maximizes for.
+            chess.AB(1, 4);
+            Assert.Equal(minimax.Rating, chess.AlphaBeta(1, 0, 3, -1000, 1000));
+            chess.AB(-1, 4);
+            Assert.Equal(-chess.BestMove(-1, 0, 2).Rating, chess.AlphaBeta(-1, 0, 3, -1000, 1000));
+
+            // BestMove2 has the rook on E1 take the black queen on E7 rather than give itself up; the pawn
+            // on H6 leaves black a move.
+            chess = EmptyBoard();
+            chess.field[Square(0, 0)] = (int)Figure.W_King;
+            chess.field[Square(3, 0)] = (int)Figure.W_Rook;
+            chess.field[Square(7, 7)] = (int)Figure.B_King;
+            chess.field[Square(3, 6)] = (int)Figure.B_Queen;
+            chess.field[Square(0, 5)] = (int)Figure.B_Pawn;
+            Move move = chess.BestMove2(1, 0);
+            Assert.True(move.IsEqual(new Move(Square(3, 0), Square(3, 6))));
+        }
+
+        [Fact]
         public void ToMoveNamesSquaresAsAPlayerDoes()
         {
             Assert.Equal("E2 - E4", new Move(Square(3, 1), Square(3, 3)).ToMove());
