@@ -470,8 +470,7 @@ namespace ChessEngine
             {
                 int backup = field[mov[i].To];
                 field[mov[i].To] = field[mov[i].From];
-                // 7 is Figure.Empty.
-                field[mov[i].From] = 7;
+                field[mov[i].From] = (int)Figure.Empty;
 
                 tmp = -AlphaBeta(tiefe - 1, -beta, -alpha);
 
@@ -521,7 +520,7 @@ namespace ChessEngine
                 t.ts[i] = new TreeSave(ar[i]);
                 int backup = field[ar[i].To];
                 field[ar[i].To] = field[ar[i].From];
-                field[ar[i].From] = 7;
+                field[ar[i].From] = (int)Figure.Empty;
                 min = Max(color * -1, alpha, beta, depth + 1, ref t.ts[i]);
                 // The node is replaced so it carries the score, ply and window for the tree view.
                 t.ts[i].m = new Move(ar[i], min, depth + 1, "Alpha = " + alpha + "; Beta = " + beta + " {" + min + " = Max(" + color * -1 + ", " + alpha + ", " + beta + ", depth + 1, ref t.ts[i])}");
@@ -566,7 +565,7 @@ namespace ChessEngine
                 t.ts[i] = new TreeSave(ar[i]);
                 int backup = field[ar[i].To];
                 field[ar[i].To] = field[ar[i].From];
-                field[ar[i].From] = 7;
+                field[ar[i].From] = (int)Figure.Empty;
                 max = Min(color * -1, alpha, beta, depth + 1, ref t.ts[i]);
                 t.ts[i].m = new Move(ar[i], max, depth + 1, "Alpha = " + alpha + "; Beta = " + beta + " {" + max + " = Min(" + color * -1 + ", " + alpha + ", " + beta + ", depth + 1, ref t.ts[i])}");
 
@@ -605,7 +604,7 @@ namespace ChessEngine
                     aktmove = m;
                 int backup = field[m.To];
                 field[m.To] = field[m.From];
-                field[m.From] = 7;
+                field[m.From] = (int)Figure.Empty;
 
                 b = -AlphaBeta(-color, depth - 1, -beta, -alpha);
 
