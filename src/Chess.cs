@@ -245,7 +245,7 @@ namespace ChessEngine
         /// backup. At depth 0 the chosen move is kept in bestM. The result is multiplied by color
         /// so each level compares from its own side, and the best is returned white-positive.
         /// </summary>
-        public int BestMove3(int color, int tiefe, int maxtiefe, int min)
+        public int BestMove3(int color, int tiefe, int maxtiefe, int max)
         {
             //Gibt maximum zurueck.
             int ret = 0;
@@ -280,15 +280,15 @@ namespace ChessEngine
                 field[mov.From] = field[mov.To];
                 field[mov.To] = backup;
 
-                if (min == ret && tiefe == 0)
+                if (max == ret && tiefe == 0)
                 {
                     bestM = mov; bestM.Rating = ret;
                 }
 
-                if (ret > min)
+                if (ret > max)
                 {
 
-                    min = ret;
+                    max = ret;
                     if (tiefe == 0)
                     {
                         bestM = mov;
@@ -297,7 +297,7 @@ namespace ChessEngine
                 }
             }
 
-            return min * color;
+            return max * color;
         }
 
         /// <summary>
