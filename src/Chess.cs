@@ -961,13 +961,13 @@ namespace ChessEngine
             info = "";
         }
 
-        public Move(Move m, int rating, int move, string i)
+        public Move(Move m, int rating, int move, string info)
         {
             this.move = move;
             this.from = m.from;
             this.to = m.to;
             this.rating = rating;
-            info = i;
+            this.info = info;
         }
 
         public override string ToString()
