@@ -753,7 +753,7 @@ namespace ChessEngine
                 }
             }
 
-            Console.Write("" + (Cmove / 2 + 1) + ". [" + (DateTime.Now - dt) + "] " + ((float)max * movecolor) / 10f + ": ");
+            Console.Write("" + (Cmove / 2 + 1) + ". [" + (DateTime.Now - dt) + "] " + (max * movecolor) / 10f + ": ");
             return maxm;
         }
 
